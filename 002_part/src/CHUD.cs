@@ -54,8 +54,8 @@ public class CHUD
 	
 	/// <summary>
 	/// Builds the six HUD items: 0 is stones, 1 to 4 are pineapple, mango, orange and lemon, and 5
-	/// is the target fruit. Only 800x480 and 1024x768 are laid out; any other resolution leaves
-	/// items 1 to 5 null and item 0 unpositioned.
+	/// is the target fruit. 960x640 is laid out as 800x480; any other resolution than these and
+	/// 1024x768 leaves items 1 to 5 null and item 0 unpositioned.
 	/// </summary>
 	public void Prepare(CObj.FruitTType TargetFruit)
 	{
@@ -63,7 +63,7 @@ public class CHUD
 		
 		HUDItems[0]								=	new CHUDItem();
 		HUDItems[0].ObjTex						=	StoneIcon;
-		if (AppData.LoadRes == "800x480")
+		if (AppData.LoadRes == "800x480" || AppData.LoadRes == "960x640")
 		{
 			// Stone icon sits near the bottom edge, 1.5 icon heights up from the 480 line.
 			HUDItems[0].Prepare(new Vector2(400 + StoneIcon.width, 	480 - StoneIcon.height*1.5f), "Stone", 	" ", 	GUITextStyle);
@@ -171,10 +171,6 @@ public class CHUD
 				
 				GUI.color				=	Color.white * 0.95f;
 				GUI.Label(Rect, "Completed:\n" + Objective.Message + "!", GUITextStyle);	
-				
-				// Lowering the stored start time each frame shortens the display, so it lasts less
-				// than the full interval.
-				RenderObjectiveTimeOut	-=	Time.deltaTime;
 			}
 			else
 			{

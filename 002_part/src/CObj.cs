@@ -454,7 +454,7 @@ public class CObj
 					// Frame comes from time elapsed since the start scaled by fps and wraps over
 					// the texture count. At fps 10 and 1.25 s elapsed with 8 frames, that gives 12
 					// % 8 = 4.
-					GenericFrameID = (int)(fps * Time.time - GenericFrameTime);
+					GenericFrameID = (int)(fps * (Time.time - GenericFrameTime));
 					GenericFrameID %= AnimTexGeneric.Length;
 					
 					

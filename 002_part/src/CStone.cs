@@ -16,7 +16,18 @@ public class CStone : CObj
 		ObjMotionPath			=	PhysicsMotionPathType.MotionPathLine;
 	}
 	
+	/// <summary>
+	/// Draws TrailTex behind the flying stone, one trail length back along Forward.
+	/// </summary>
 	public void				DrawTrail(float Scale)
 	{
+		if (TrailTex != null && Movable)
+		{
+			Vector2	TrailCenter		=	ObjRect.center - Forward.normalized * (TrailTex.height * Scale * 0.5f);
+			Rect	TrailRect		=	new Rect(0, 0, TrailTex.width * Scale, TrailTex.height * Scale);
+			
+			TrailRect.center		=	TrailCenter;
+			GUI.DrawTexture(TrailRect, TrailTex);
+		}
 	}
 }
