@@ -361,7 +361,7 @@ public class Scenes
                 Visible = false
             };
             scene.Porter.ObjTex = scene.Porter.AnimTexIdle[0];
-            scene.Porter.ObjRect = R(656, 30, 0, 0);
+            scene.Porter.ObjRect = R(648, 96, 0, 0);
             scene.RefBusket = new CFruitBusket { ObjTex = scene.Porter.FruitBusketTex, AnimTexGeneric = new Texture2D[0], StoneGenerate = 5, ThrowSpeed = 1.0f };
             scene.BusketButton = PowerUp(new FruitBusketButton(), "ButtonBusket", 656, 400);
         }
