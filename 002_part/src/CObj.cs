@@ -263,6 +263,7 @@ public class CObj
 	{
 		this.AnimType = AnimType;
 		Animated = true;
+		GenericFrameTime = Time.time;
 	}
 	
 	public void PauseAnimation()
@@ -448,9 +449,6 @@ public class CObj
 			if (AnimTexGeneric != null)
 			{
 				if (AnimTexGeneric.Length > 0) {
-					if (GenericFrameID == 0)
-						GenericFrameTime = Time.time;
-					
 					// Frame comes from time elapsed since the start scaled by fps and wraps over
 					// the texture count. At fps 10 and 1.25 s elapsed with 8 frames, that gives 12
 					// % 8 = 4.
