@@ -22,16 +22,14 @@ public class JobTests
     [Fact]
     public void MainMenuNavigatesAndOpensTheWebAddress()
     {
-        Host host = Play.Boot();
-        host.Frame();
+        Host host = Play.MainMenu();
         string printed = Play.Capture(() => Play.Tap(host, "ButtonWeb"));
         Assert.Contains("url: http://studio.example/games", printed);
 
         Play.Tap(host, "ButtonHelp");
         Assert.Equal("Tutorial800x480", Application.loadedLevelName);
 
-        host = Play.Boot();
-        host.Frame();
+        host = Play.MainMenu();
         Play.Tap(host, "ButtonPlay");
         Assert.Equal("Story800x480", Application.loadedLevelName);
     }
@@ -39,8 +37,7 @@ public class JobTests
     [Fact]
     public void MainMenuTogglesSoundAndShowsCreditsThatScrollAndClose()
     {
-        Host host = Play.Boot();
-        host.Frame();
+        Host host = Play.MainMenu();
         Play.Tap(host, "ButtonSoundOn");
         Assert.False(AppData.SoundEnabled);
         Assert.False(host.Find<SceneGUI>().audio.enabled);
@@ -65,8 +62,7 @@ public class JobTests
     [Fact]
     public void StoryShowsItsPicturesWithCaptionsThenTheLevelSelect()
     {
-        Host host = Play.Boot();
-        host.Frame();
+        Host host = Play.MainMenu();
         Play.Tap(host, "ButtonPlay");
         host.Frame();
         Assert.True(Play.Drawn("Story01"));
@@ -84,8 +80,7 @@ public class JobTests
         }
         Assert.Equal("LevelSelect800x480", Application.loadedLevelName);
 
-        host = Play.Boot();
-        host.Frame();
+        host = Play.MainMenu();
         Play.Tap(host, "ButtonPlay");
         host.Tap(10, 10);
         Assert.Equal("LevelSelect800x480", Application.loadedLevelName);
@@ -94,8 +89,7 @@ public class JobTests
     [Fact]
     public void TutorialTurnsItsPagesAndGoesBackWhereItCameFrom()
     {
-        Host host = Play.Boot();
-        host.Frame();
+        Host host = Play.MainMenu();
         Play.Tap(host, "ButtonHelp");
         host.Frame();
         Assert.True(Play.Drawn("Tutorial01"));
@@ -110,9 +104,8 @@ public class JobTests
     [Fact]
     public void LevelSelectShowsProgressLocksLevelsShowsQuestsAndLoads()
     {
-        Host host = Play.Boot(800, 480, "HighScoreInLevelMix\t120", "HighScoreInLevelPineapple\t55",
+        Host host = Play.MainMenu("HighScoreInLevelMix\t120", "HighScoreInLevelPineapple\t55",
             "NumberCompletedObjectiveInMix\t2", "NextUnlockedLevelId\t1");
-        host.Frame();
         Play.Tap(host, "ButtonPlay");
         host.Tap(10, 10);
         host.Frame();
@@ -160,11 +153,16 @@ public class JobTests
     {
         Host host = Play.Level(0);
         SceneGamePlay scene = Play.Scene(host);
-        for (int i = 0; i < 15; i++)
+        host.Hold(400, 0);
+        Assert.True(Play.Drawn("Arrow"));
+        host.Release();
+        Assert.False(Play.Drawn("Arrow"));
+        for (int i = 1; i < 15; i++)
         {
             host.Tap(400, 0);
         }
         Assert.Equal(0, scene.Player.StoneInHand);
+        Assert.True(Play.Draws("StoneTrail")[0].Rect.center.y > Play.Draws("Stone")[0].Rect.center.y);
         int flying = Play.Draws("Stone").Count;
         host.Tap(400, 0);
         Assert.Equal(flying - 1, Play.Draws("Stone").Count);

@@ -13,8 +13,6 @@ public static class Play
 {
     public static readonly string[] FruitNames = { "Lemon", "Mango", "Orange", "Pineapple", "Busket" };
 
-    public static string Output = "";
-
     // Boots the host on a new preferences file holding the given lines ("key\tvalue").
     public static Host Boot(int width = 800, int height = 480, params string[] prefs)
     {
@@ -23,6 +21,14 @@ public static class Play
         AppData.SoundEnabled = true;
         Input.ButtonHeld = false;
         return new Host(width, height, path);
+    }
+
+    // Booted, with the main menu's first frame run.
+    public static Host MainMenu(params string[] prefs)
+    {
+        Host host = Boot(800, 480, prefs);
+        host.Frame();
+        return host;
     }
 
     public static List<GUI.Call> Draws(string name)

@@ -17,7 +17,7 @@ public class CStone : CObj
 	}
 	
 	/// <summary>
-	/// Draws TrailTex behind the flying stone, one trail length back along Forward.
+	/// Draws TrailTex behind the flying stone, reaching back from its centre along -Forward.
 	/// </summary>
 	public void				DrawTrail(float Scale)
 	{
