@@ -123,11 +123,8 @@ public class SceneGamePlay : MonoBehaviour
 
             foreach (AcquisitionData Aquire in monkey.AquireFruits)
             {
-                CObj RefFruit;
-                NewFruit(Aquire.FruitObjType, out RefFruit);
-
                 HUD.NumberOfFruits++;
-                HUD.TotalPointsInLevel += RefFruit.HitPoint;
+                HUD.TotalPointsInLevel += RefFruitOfType(Aquire.FruitObjType).HitPoint;
                 if (Aquire.FruitTarget == CObj.FruitTargetType.Target)
                 {
                     HUD.NumberOfTargetFruits++;
@@ -190,21 +187,32 @@ public class SceneGamePlay : MonoBehaviour
         Obj.ObjRect.y *= AppData.ImageScaleY;
     }
 
-    CObj NewFruit(CObj.FruitTType FruitType, out CObj RefFruit)
+    CObj RefFruitOfType(CObj.FruitTType FruitType)
     {
         switch (FruitType)
         {
             case CObj.FruitTType.Lemon:
-                RefFruit = RefLemon;
+                return RefLemon;
+            case CObj.FruitTType.Mango:
+                return RefMango;
+            case CObj.FruitTType.Orange:
+                return RefOrange;
+            default:
+                return RefPinaple;
+        }
+    }
+
+    CObj NewFruit(CObj.FruitTType FruitType)
+    {
+        switch (FruitType)
+        {
+            case CObj.FruitTType.Lemon:
                 return new CLemon();
             case CObj.FruitTType.Mango:
-                RefFruit = RefMango;
                 return new CMango();
             case CObj.FruitTType.Orange:
-                RefFruit = RefOrange;
                 return new COrange();
             default:
-                RefFruit = RefPinaple;
                 return new CPinaple();
         }
     }
@@ -227,7 +235,7 @@ public class SceneGamePlay : MonoBehaviour
         }
 
         HandleFreeze(RealDeltaTime);
-        HandleMonkeys();
+        HandleCharacters();
         HandlePorter();
         HandleFlying();
         HandleStones(RealDeltaTime);
@@ -247,7 +255,7 @@ public class SceneGamePlay : MonoBehaviour
         }
     }
 
-    void HandleMonkeys()
+    void HandleCharacters()
     {
         MonkeyState.LoopState(Monkeys);
 
@@ -261,8 +269,8 @@ public class SceneGamePlay : MonoBehaviour
 
                 if (Aquire != null)
                 {
-                    CObj RefFruit;
-                    CObj Fruit = NewFruit(Aquire.FruitObjType, out RefFruit);
+                    CObj RefFruit = RefFruitOfType(Aquire.FruitObjType);
+                    CObj Fruit = NewFruit(Aquire.FruitObjType);
 
                     monkey.PrepareFruit(Fruit, RefFruit);
                     Fruit.FruitTarget = Aquire.FruitTarget;
