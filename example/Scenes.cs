@@ -10,6 +10,29 @@ public class Scenes
     private static readonly string[] Resolutions = { "800x480", "960x640", "1024x768" };
     private static readonly string[] LevelScenes = { "MixFruitLevel", "PineappleLevel", "MangoLevel", "OrangeLevel", "LemonLevel" };
 
+    // Each level's monkeys, their fruit as letters (Lemon, Mango, Orange, Pineapple); fruit of the
+    // level's target kind are its target fruit. Then its objectives, in the order of its saved keys.
+    private static readonly string[][] LevelFruit =
+    {
+        new string[] { "LMOPLMO", "MOPLMOP", "OPLMOPL" },
+        new string[] { "PLPO", "MPPL", "PMOP" },
+        new string[] { "MLMO", "PMMO", "MLOM" },
+        new string[] { "OLOMO", "POOLM", "OMPOL" },
+        new string[] { "LMLOL", "PLLOM", "LOLPL" }
+    };
+    private static readonly CObj.FruitTType[] LevelTargets =
+    {
+        CObj.FruitTType.Undefined, CObj.FruitTType.Pinapple, CObj.FruitTType.Mango, CObj.FruitTType.Orange, CObj.FruitTType.Lemon
+    };
+    private static readonly CGameObjective.Objective[][] LevelObjectives =
+    {
+        new[] { CGameObjective.Objective.HitAny40, CGameObjective.Objective.StoneInHand03, CGameObjective.Objective.AchivePointPercent80 },
+        new[] { CGameObjective.Objective.DoNotMissFirst10, CGameObjective.Objective.SliceFruitBasket, CGameObjective.Objective.AchivePointPercent80 },
+        new[] { CGameObjective.Objective.DoNotMissFirstTargetFruit15, CGameObjective.Objective.StoneInHand07, CGameObjective.Objective.AchivePointPercent80 },
+        new[] { CGameObjective.Objective.DoNotMissFirstTargetFruit20, CGameObjective.Objective.StoneInHand08, CGameObjective.Objective.AchivePointPercent80 },
+        new[] { CGameObjective.Objective.DoNotMissFirst20, CGameObjective.Objective.HitBehive, CGameObjective.Objective.AchivePointPercent80 }
+    };
+
     private float ScaleX;
     private float ScaleY;
     private Dictionary<string, Texture2D> Textures = new Dictionary<string, Texture2D>();
@@ -248,40 +271,9 @@ public class Scenes
 
     private SceneGamePlay Level(SceneGamePlay.GameplaySceneType type)
     {
-        // Each monkey's fruit as letters: Lemon, Mango, Orange, Pineapple. Fruit of the level's
-        // target kind are its target fruit.
-        string[] fruit;
-        CObj.FruitTType target;
-        CGameObjective.Objective[] objectives;
-
-        switch (type)
-        {
-            case SceneGamePlay.GameplaySceneType.SceneMixFruit:
-                fruit = new string[] { "LMOPLMO", "MOPLMOP", "OPLMOPL" };
-                target = CObj.FruitTType.Undefined;
-                objectives = new CGameObjective.Objective[] { CGameObjective.Objective.HitAny40, CGameObjective.Objective.StoneInHand03, CGameObjective.Objective.AchivePointPercent80 };
-                break;
-            case SceneGamePlay.GameplaySceneType.ScenePineapple:
-                fruit = new string[] { "PLPO", "MPPL", "PMOP" };
-                target = CObj.FruitTType.Pinapple;
-                objectives = new CGameObjective.Objective[] { CGameObjective.Objective.DoNotMissFirst10, CGameObjective.Objective.SliceFruitBasket, CGameObjective.Objective.AchivePointPercent80 };
-                break;
-            case SceneGamePlay.GameplaySceneType.SceneMango:
-                fruit = new string[] { "MLMO", "PMMO", "MLOM" };
-                target = CObj.FruitTType.Mango;
-                objectives = new CGameObjective.Objective[] { CGameObjective.Objective.DoNotMissFirstTargetFruit15, CGameObjective.Objective.StoneInHand07, CGameObjective.Objective.AchivePointPercent80 };
-                break;
-            case SceneGamePlay.GameplaySceneType.SceneOrange:
-                fruit = new string[] { "OLOMO", "POOLM", "OMPOL" };
-                target = CObj.FruitTType.Orange;
-                objectives = new CGameObjective.Objective[] { CGameObjective.Objective.DoNotMissFirstTargetFruit20, CGameObjective.Objective.StoneInHand08, CGameObjective.Objective.AchivePointPercent80 };
-                break;
-            default:
-                fruit = new string[] { "LMLOL", "PLLOM", "LOLPL" };
-                target = CObj.FruitTType.Lemon;
-                objectives = new CGameObjective.Objective[] { CGameObjective.Objective.DoNotMissFirst20, CGameObjective.Objective.HitBehive, CGameObjective.Objective.AchivePointPercent80 };
-                break;
-        }
+        string[] fruit = LevelFruit[(int)type];
+        CObj.FruitTType target = LevelTargets[(int)type];
+        CGameObjective.Objective[] objectives = LevelObjectives[(int)type];
 
         SceneGamePlay scene = WithAudio(new SceneGamePlay(), "LevelMusic");
         scene.GameplayScene = type;

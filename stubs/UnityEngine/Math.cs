@@ -61,26 +61,23 @@ namespace UnityEngine
         }
     }
 
+    // Nothing reads a rotation back, so none is kept.
     public struct Quaternion
     {
-        public Vector3 eulerAngles;
-
         public static Quaternion Euler(float x, float y, float z)
         {
-            return new Quaternion { eulerAngles = new Vector3(x, y, z) };
+            return new Quaternion();
         }
     }
 
-    // Keeps the parts it is made of; the GUI record places a drawing by its translation.
+    // Keeps only its translation, by which the GUI record places a drawing.
     public struct Matrix4x4
     {
         public Vector3 translation;
-        public Quaternion rotation;
-        public Vector3 scale;
 
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {
-            return new Matrix4x4 { translation = pos, rotation = q, scale = s };
+            return new Matrix4x4 { translation = pos };
         }
     }
 
