@@ -185,8 +185,8 @@ public class Scenes
 
         string[,] credited =
         {
-            { "Game Design", "Rafi Hasan" }, { "Programming", "Tanvir Alam" }, { "Art", "Nadia Karim" },
-            { "Animation", "Sumon Das" }, { "Music and Sound", "Arif Chowdhury" }, { "Special Thanks", "Our Players" }
+            { "Game Design", "The Design Team" }, { "Programming", "The Programming Team" }, { "Art", "The Art Team" },
+            { "Animation", "The Animation Team" }, { "Music and Sound", "The Sound Team" }, { "Special Thanks", "Our Players" }
         };
         CTitleRecord[] titles = new CTitleRecord[credited.GetLength(0)];
         for (int i = 0; i < titles.Length; i++)

@@ -84,6 +84,15 @@ public class JobTests
         Play.Tap(host, "ButtonPlay");
         host.Tap(10, 10);
         Assert.Equal("LevelSelect800x480", Application.loadedLevelName);
+
+        host = Play.Boot(960, 640);
+        host.Frame();
+        Play.Tap(host, "ButtonPlay");
+        for (int i = 0; i < 15 * 30; i++)
+        {
+            host.Frame();
+        }
+        Assert.Contains(GUI.Calls, c => c.Text.StartsWith("Now Tonty") && c.Rect.width > 0 && c.Rect.height > 0);
     }
 
     [Fact]

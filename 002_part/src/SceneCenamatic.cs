@@ -52,9 +52,9 @@ public class SceneCenamatic : MonoBehaviour
 			Dialogs[2]="Now Tonty will have to rescue Monty from the Fruit Bandits; and all he has is a slingshot.";
 		}
 
-		// Only these two layouts place the caption rects. Any other LoadRes leaves DialogRect
-		// empty.
-		if(AppData.LoadRes=="800x480")
+		// 960x640 takes the 800x480 caption rects. Any other LoadRes than these and 1024x768
+		// leaves DialogRect empty.
+		if(AppData.LoadRes=="800x480" || AppData.LoadRes=="960x640")
 		{
 			DialogRect=new Rect(Screen.width*0.21f,35,Screen.width*0.5f,256);
 			SubtitleRect=new Rect(0,Screen.height-50,Screen.width,500);
