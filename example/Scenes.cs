@@ -208,8 +208,7 @@ public class Scenes
             AnimatedCutScene = Frames("Story", 3, 800, 480),
             GotoScene = "LevelSelect",
             DialogStyle = new GUIStyle(),
-            SubtitleStyle = new GUIStyle(),
-            SubtitleRect = R(0, 430, 800, 50)
+            SubtitleStyle = new GUIStyle()
         };
     }
 

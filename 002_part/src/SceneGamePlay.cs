@@ -591,9 +591,7 @@ public class SceneGamePlay : MonoBehaviour
         }
         else if (current_button.NavToScene && current_button.SceneName != string.Empty)
         {
-            AppData.LoadedFromScene = Application.loadedLevelName;
-            Application.LoadLevel(19);
-            Application.LoadLevel(current_button.SceneName + AppData.LoadRes);
+            LoadScene(current_button.SceneName);
         }
         else if (current_button.NavToWeb && current_button.WebAddress != string.Empty)
         {
@@ -729,9 +727,15 @@ public class SceneGamePlay : MonoBehaviour
 
     public void LoadLevelSelect()
     {
+        LoadScene("LevelSelect");
+    }
+
+    // Through scene 19, as the menus load, after noting where the next scene came from.
+    void LoadScene(string SceneName)
+    {
         AppData.LoadedFromScene = Application.loadedLevelName;
         Application.LoadLevel(19);
-        Application.LoadLevel("LevelSelect" + AppData.LoadRes);
+        Application.LoadLevel(SceneName + AppData.LoadRes);
     }
 
     void DrawObj(CObj Obj)
