@@ -58,6 +58,7 @@ public class RuleTests
     [Theory]
     [InlineData("xxx", false)]
     [InlineData("xxxx", true)]
+    [InlineData("xxxxo", true)]
     [InlineData("xxox", false)]
     public void DoNotMissFirstNeedsItsFirstFruitAllHit(string hits, bool done)
     {
@@ -78,6 +79,7 @@ public class RuleTests
 
     [Theory]
     [InlineData(CGameObjective.Objective.DoNotMissFirstTargetFruit15, "xxxx", true)]
+    [InlineData(CGameObjective.Objective.DoNotMissFirstTargetFruit15, "xxxxo", true)]
     [InlineData(CGameObjective.Objective.DoNotMissFirstTargetFruit15, "xoxxx", false)]
     [InlineData(CGameObjective.Objective.DoNotMissFirstTargetFruit20, "xxxx", false)]
     [InlineData(CGameObjective.Objective.DoNotMissFirst10, "xxxx", false)]

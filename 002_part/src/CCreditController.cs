@@ -23,9 +23,8 @@ public class CCreditController : MonoBehaviour {
 		LeftAling = 0;	
 		LeftAlingTex = Screen.width*0.5f;
 		
-		// Index 7 needs at least 8 titles, so this guard allows an out-of-range access when
-		// TitlesLength is exactly 7.
-		if (AppData.TitlesLength > 6)
+		// Index 7 needs at least 8 titles.
+		if (AppData.TitlesLength > 7)
 		{
 			Titles[7].Stuffs[0].Name = "credits@studio.example";
 		}

@@ -280,14 +280,14 @@ public class CGameObjective  {
 			}
 			else
 			{
-				// Objects past the first HitNeeds clear the flag, so only the break above keeps a
+				// Objects past the first HitNeeds clear the flag, so only the break below keeps a
 				// full run counted.
 				AllFruitHit = false;
 			}
 			
 			if (CommonObjectiveType == GenaralObjective.DoNotMissFirstTargetFruit)
 			{
-				if (AllFruitHit == false)
+				if (AllFruitHit == false || SequentialFruitsHit == HitNeeds)
 				{					
 					// Stops as soon as the run is settled, which also keeps the flag from being
 					// cleared by later objects.
@@ -345,7 +345,7 @@ public class CGameObjective  {
 			
 			if (CommonObjectiveType == GenaralObjective.DoNotMissFirst)
 			{
-				if (AllFruitHit == false)
+				if (AllFruitHit == false || SequentialFruitsHit == HitNeeds)
 				{					
 					break;
 				}

@@ -321,9 +321,9 @@ public class SceneGUI : MonoBehaviour
             return;
         }
 
-        // Quests stay on screen for HudTimeOut seconds, counted down in OnGUI. Once the time is
-        // used up, DisplayHints turns off until another star is pressed.
-        if (HudTimeOut > 0)
+        // Quests stay on screen until Time.time reaches HudTimeOut, however often OnGUI runs in a
+        // frame. Once the time is up, DisplayHints turns off until another star is pressed.
+        if (HudTimeOut > Time.time)
         {
 
             float top = 100;
@@ -349,7 +349,6 @@ public class SceneGUI : MonoBehaviour
             }
 
             GUI.EndGroup();
-            HudTimeOut -= Time.deltaTime;
        
         }
         else
@@ -533,7 +532,7 @@ public class SceneGUI : MonoBehaviour
                     }
 
                     // Each star press restarts the 10-second quest display.
-                    HudTimeOut = 10.0f;
+                    HudTimeOut = Time.time + 10.0f;
                     DisplayHints = true;
 
                 }
