@@ -11,30 +11,30 @@ public class CGfxFruitSplash : CObj
 		ObjType		=	ObjectType.NonPlayableObject;
 	}
 	
-	public void CopySplash(CGfxFruitSplash ReffSplash)
+	public void CopySplash(CGfxFruitSplash RefSplash)
 	{
-		ObjTex = ReffSplash.ObjTex;
+		ObjTex = RefSplash.ObjTex;
 		// The frame array is replaced only when the reference has frames, so an empty reference
 		// leaves this splash's old frames in place.
-		if(ReffSplash.AnimTexGeneric.Length > 0)
+		if(RefSplash.AnimTexGeneric.Length > 0)
 		{
-			AnimTexGeneric = new Texture2D[ReffSplash.AnimTexGeneric.Length];
+			AnimTexGeneric = new Texture2D[RefSplash.AnimTexGeneric.Length];
 		}
 		
-		for(int i=0;i<ReffSplash.AnimTexGeneric.Length;i++)
+		for(int i=0;i<RefSplash.AnimTexGeneric.Length;i++)
 		{
-			AnimTexGeneric[i] = ReffSplash.AnimTexGeneric[i];
+			AnimTexGeneric[i] = RefSplash.AnimTexGeneric[i];
 		}
 		
 		if(AppData.LoadRes == "1024x768")
 		{
-			ObjRect.width	=	ReffSplash.ObjTex.width * 1.3f;
-			ObjRect.height	=	ReffSplash.ObjTex.height * 1.3f;
+			ObjRect.width	=	RefSplash.ObjTex.width * 1.3f;
+			ObjRect.height	=	RefSplash.ObjTex.height * 1.3f;
 		}
 		else
 		{
-			ObjRect.width	=	ReffSplash.ObjTex.width;
-			ObjRect.height	=	ReffSplash.ObjTex.height;
+			ObjRect.width	=	RefSplash.ObjTex.width;
+			ObjRect.height	=	RefSplash.ObjTex.height;
 		}
 	}	
 

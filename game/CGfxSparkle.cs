@@ -13,9 +13,9 @@ public class CGfxSparkle : CObj
 	/// <summary>
 	/// Positions and sizes the sparkle but leaves it hidden; Show makes it appear.
 	/// </summary>
-	public void PrepareSparkle(Vector2 SparklehPos)
+	public void PrepareSparkle(Vector2 SparklePos)
 	{
-		ObjRect.center = SparklehPos;
+		ObjRect.center = SparklePos;
 		
 		Enabled = false;
 		Visible = false;

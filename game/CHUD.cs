@@ -40,7 +40,7 @@ public class CHUD
 	public int							AchivedPointsInLevel;
 	public int							TotalPointsInLevel;
 	
-	private float						RenderObjectiveTimeOut;
+	private float						RenderObjectiveStartTime;
 	/// <summary>
 	/// The completed objective banner stays on screen for this many seconds.
 	/// </summary>
@@ -161,13 +161,13 @@ public class CHUD
 		if (Objective != null)
 		{
 			// Shows the banner until RenderObjectiveInterval seconds have passed since
-			// RenderObjectiveTimeOut; after that the objective is cleared.
-			if (Time.time - RenderObjectiveTimeOut < RenderObjectiveInterval)
+			// RenderObjectiveStartTime; after that the objective is cleared.
+			if (Time.time - RenderObjectiveStartTime < RenderObjectiveInterval)
 			{
 				int PosX 	= 200;
 				int PosY	= 50;
-				int Width	= 64;
-				Rect Rect 	= new Rect(PosX, PosY, Screen.width, Width);
+				int Height	= 64;
+				Rect Rect 	= new Rect(PosX, PosY, Screen.width, Height);
 				
 				GUI.color				=	Color.white * 0.95f;
 				GUI.Label(Rect, "Completed:\n" + Objective.Message + "!", GUITextStyle);	
@@ -186,8 +186,8 @@ public class CHUD
 	/// </summary>
 	public void RenderStatistics()
 	{
-		float PosY	=	0;
-		float Width	=	32;
+		float PosY		=	0;
+		float Height	=	32;
 		
 		float	RenderedTargetFruitPercent	= 0;
 		float	RenderedPointPercent		= 0;
@@ -202,31 +202,31 @@ public class CHUD
 		// Labels below are positioned relative to this group, which starts at (10, 50).
 		GUI.BeginGroup(ViewPartRect);
 		
-		GUI.Label(new Rect(0, PosY, Screen.width, Width), "Target Fruits: "	+ NumberOfTargetFruits.ToString(), GUITextStyle);
-		PosY	+=	Width;
-		GUI.Label(new Rect(0, PosY, Screen.width, Width), "Total Fruit: "	+ NumberOfFruits.ToString(), GUITextStyle);
-		PosY	+=	Width;
+		GUI.Label(new Rect(0, PosY, Screen.width, Height), "Target Fruits: "	+ NumberOfTargetFruits.ToString(), GUITextStyle);
+		PosY	+=	Height;
+		GUI.Label(new Rect(0, PosY, Screen.width, Height), "Total Fruit: "	+ NumberOfFruits.ToString(), GUITextStyle);
+		PosY	+=	Height;
 		
 		PosY	+=	16;
 		
-		GUI.Label(new Rect(0, PosY, Screen.width, Width), "Target Fruits Avilables: "	+ NumberOfTargetFruitsAvilable.ToString(), GUITextStyle);
-		PosY	+=	Width;
-		GUI.Label(new Rect(0, PosY, Screen.width, Width), "Fruit Avilable: "	+ NumberOfFruitAvilable.ToString(), GUITextStyle);
-		PosY	+=	Width;
+		GUI.Label(new Rect(0, PosY, Screen.width, Height), "Target Fruits Avilables: "	+ NumberOfTargetFruitsAvilable.ToString(), GUITextStyle);
+		PosY	+=	Height;
+		GUI.Label(new Rect(0, PosY, Screen.width, Height), "Fruit Avilable: "	+ NumberOfFruitAvilable.ToString(), GUITextStyle);
+		PosY	+=	Height;
 		
 		PosY	+=	16;
 		
-		GUI.Label(new Rect(0, PosY, Screen.width, Width), "Achived Points : "+ AchivedPointsInLevel.ToString(), GUITextStyle);
-		PosY	+=	Width;
-		GUI.Label(new Rect(0, PosY, Screen.width, Width), "Total Points: "	+ TotalPointsInLevel.ToString(), GUITextStyle);
-		PosY	+=	Width;
+		GUI.Label(new Rect(0, PosY, Screen.width, Height), "Achived Points : "+ AchivedPointsInLevel.ToString(), GUITextStyle);
+		PosY	+=	Height;
+		GUI.Label(new Rect(0, PosY, Screen.width, Height), "Total Points: "	+ TotalPointsInLevel.ToString(), GUITextStyle);
+		PosY	+=	Height;
 		
 		PosY	+=	16;
 		
-		GUI.Label(new Rect(0, PosY, Screen.width, Width), "% Terget Fruits: "+ RenderedTargetFruitPercent.ToString(), GUITextStyle);
-		PosY	+=	Width;
-		GUI.Label(new Rect(0, PosY, Screen.width, Width), "% Achived Points: "	+ RenderedPointPercent.ToString(), GUITextStyle);
-		PosY	+=	Width;
+		GUI.Label(new Rect(0, PosY, Screen.width, Height), "% Terget Fruits: "+ RenderedTargetFruitPercent.ToString(), GUITextStyle);
+		PosY	+=	Height;
+		GUI.Label(new Rect(0, PosY, Screen.width, Height), "% Achived Points: "	+ RenderedPointPercent.ToString(), GUITextStyle);
+		PosY	+=	Height;
 		
 		PosY	+=	16;
 		
@@ -278,9 +278,7 @@ public class CHUD
 	public void OnObjectiveComplete(CGameObjective Objective)
 	{
 		this.Objective						=	Objective;
-		RenderObjectiveTimeOut				=	RenderObjectiveInterval;
-		
-		RenderObjectiveTimeOut				=	Time.time;		
+		RenderObjectiveStartTime			=	Time.time;		
 	}
 	
 	public void ShowSparkle()

@@ -183,7 +183,7 @@ public class CObj
     public int ProgrammableFrameID; // controllable by script for then we would know at which frame it is working
 	
 	float ThrowFrameTime;
-	int InternalThrowFameID = -1;
+	int InternalThrowFrameID = -1;
 	 float ThrowInterval = 5;
 	protected bool CanThrow;
 	float ThrowTime;
@@ -360,14 +360,14 @@ public class CObj
 								ThrowID = 29;
 							
 							
-							InternalThrowFameID = ThrowID;
+							InternalThrowFrameID = ThrowID;
 						}
 						// Raises CanThrow once per cycle; the -1 keeps the frame from firing again
 						// before the cycle restarts.
-						if (ThrowFrameID == InternalThrowFameID) // right moment to be thrown
+						if (ThrowFrameID == InternalThrowFrameID) // right moment to be thrown
 						{
 							CanThrow = true;
-							InternalThrowFameID = -1;
+							InternalThrowFrameID = -1;
 						}
 						
                         if (ThrowFrameID == AnimTexThrow.Length-1){
@@ -495,12 +495,12 @@ public class CObj
 			CurveTime = Time.time;
 			
 			
-			CauculateCurve(From, To);
+			CalculateCurve(From, To);
         }
     }
 	
 	
-	void CauculateCurve(Vector2 From, Vector2 To)
+	void CalculateCurve(Vector2 From, Vector2 To)
 	{
 	
 		float x = Forward.x; 

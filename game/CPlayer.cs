@@ -48,9 +48,9 @@ public class CPlayer : CObj
 		Stone.ObjRect.center = new Vector2(ObjRect.center.x, ObjRect.y);
 		
 		CStone Aquired = (CStone)Stone;
-		CStone Referncence = (CStone)RefStone;
+		CStone Reference = (CStone)RefStone;
 		
-		Aquired.TrailTex = Referncence.TrailTex; // reference
+		Aquired.TrailTex = Reference.TrailTex; // reference
 		
 		
         if (RefStone.AnimTexGeneric.Length > 0) Stone.AnimTexGeneric = new Texture2D[RefStone.AnimTexGeneric.Length];

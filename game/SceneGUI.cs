@@ -329,11 +329,11 @@ public class SceneGUI : MonoBehaviour
             float top = 100;
             float height = 25;
 
-            Rect ObjectiveHitRect = new Rect(10, (Screen.height*0.35f)-50, Screen.width, Screen.height);
+            Rect ObjectiveHintRect = new Rect(10, (Screen.height*0.35f)-50, Screen.width, Screen.height);
 
             GUI.color = Color.white;
 
-            GUI.BeginGroup(ObjectiveHitRect);
+            GUI.BeginGroup(ObjectiveHintRect);
             // The box height scales with the number of hints. For example, with 3 hints: 25 * 3 *
             // 2.5 = 187.5 pixels.
             GUI.Box(new Rect(10, 60, Screen.width - 50, height * ObjectiveHints.Length * 2.5f), string.Empty);
@@ -503,9 +503,9 @@ public class SceneGUI : MonoBehaviour
                 // Hit testing treats each star as a circle whose radius is half the rect's width,
                 // centered in the rect. Presses in the rect's corners therefore miss.
                 float CurrentButtonRadius = (ObjectiveStars[i].ObjRect.xMax - CurrentButtonRectCenter.x) * 1.0f;
-                float VectorToClick = (mousePos - CurrentButtonRectCenter).magnitude;
+                float DistanceToClick = (mousePos - CurrentButtonRectCenter).magnitude;
 
-                if (VectorToClick < CurrentButtonRadius)
+                if (DistanceToClick < CurrentButtonRadius)
                 {
                     // Every unlocked star under the press is checked, so if several overlap, the
                     // last one matched decides which quests are shown.
@@ -576,7 +576,8 @@ public class SceneGUI : MonoBehaviour
 
         #region LevelSelectNavigator
         // Level buttons react while the button is held, not on release. Only ButtonMenuLevelSelect
-        // buttons reach line 552, so the else branch there is never taken.
+        // buttons reach the inner ButtonMenuLevelSelect check below, so its else branch is never
+        // taken.
         if (Input.GetMouseButton(0))
         {
             if (GUIScene == GUISceneType.GUIMenuLevelSelect)
@@ -590,9 +591,9 @@ public class SceneGUI : MonoBehaviour
                         {
                             Vector2 CurrentButtonRectCenter = current_button.ButtonRect.center;
                             float CurrentButtonRadius = (current_button.ButtonRect.xMax - CurrentButtonRectCenter.x) * 1.0f;
-                            float VectorToClick = (touchPos - CurrentButtonRectCenter).magnitude;
+                            float DistanceToClick = (touchPos - CurrentButtonRectCenter).magnitude;
 
-                            if (VectorToClick < CurrentButtonRadius)
+                            if (DistanceToClick < CurrentButtonRadius)
                             {
                                 if (current_button.NavToScene)
                                 {
@@ -644,9 +645,9 @@ public class SceneGUI : MonoBehaviour
                 {                
                     Vector2 CurrentButtonRectCenter = current_button.ButtonRect.center;
                     float CurrentButtonRadius = (current_button.ButtonRect.xMax - CurrentButtonRectCenter.x) * 1.0f;
-                    float VectorToClick = (touchPos - CurrentButtonRectCenter).magnitude;
+                    float DistanceToClick = (touchPos - CurrentButtonRectCenter).magnitude;
 
-                    if (VectorToClick < CurrentButtonRadius)
+                    if (DistanceToClick < CurrentButtonRadius)
                     {
                         if (current_button.NavToScene)
                         {

@@ -520,10 +520,10 @@ public class SceneGamePlay : MonoBehaviour
         {
             Vector2 CurrentButtonRectCenter = current_button.ButtonRect.center;
             float CurrentButtonRadius = (current_button.ButtonRect.xMax - CurrentButtonRectCenter.x) * 1.0f;
-            float VectorToClick = (touchPos - CurrentButtonRectCenter).magnitude;
+            float DistanceToClick = (touchPos - CurrentButtonRectCenter).magnitude;
 
             // A tap on a button, even a used one, throws no stone.
-            if (current_button.Visible && VectorToClick < CurrentButtonRadius)
+            if (current_button.Visible && DistanceToClick < CurrentButtonRadius)
             {
                 if (current_button.Enabled)
                 {
