@@ -109,13 +109,6 @@ public class CAnimationState
 				
 				
 				
-				string  ss = string.Empty;
-				for (int j = 0; j < NumberOfMonkies; j++)
-				{					
-					ss += "--" + Monkies[j][CurrentWorkingState % MaxState].ToString();
-				}
-						
-							
 				PrevWorkingState = CurrentWorkingState;
 			}
 					

@@ -154,13 +154,6 @@ public class CFruitBusketPorter : CObj
 	/// </summary>
 	public bool CanThrowFruit()
 	{
-		bool	Thrown	=	false;
-		
-		if (BusketInHand > 0 && CanThrow)
-		{
-			Thrown								=	true;
-		}
-		
-		return Thrown;
+		return BusketInHand > 0 && CanThrow;
 	}
 }

@@ -245,9 +245,7 @@ public class CGameObjective  {
 	}
 	
 	public bool CalculateRapidHitObjective(List<CObj> Objs){			
-		bool ret = false;
-		
-		return ret;
+		return false;
 	}
 	
 	/// <summary>
@@ -260,7 +258,6 @@ public class CGameObjective  {
 		int FruitHit = 0;
 		int SequentialFruitsHit = 0;
 		bool AllFruitHit = true;
-		bool ret = false;
 		
 		// Fewer objects than needed means the result cannot be decided yet.
 		if (Objs.Count < HitNeeds) return false;
@@ -308,8 +305,7 @@ public class CGameObjective  {
 		if (ObjectiveCompleted) Debug.Log("Completed Objective :" + ObjectiveType);
 		
 		
-		ret = ObjectiveCompleted;
-		return ret;
+		return ObjectiveCompleted;
 	}
 	
 	/// <summary>
@@ -322,7 +318,6 @@ public class CGameObjective  {
 		int FruitHit = 0;
 		int SequentialFruitsHit = 0;
 		bool AllFruitHit = true;
-		bool ret = false;
 		
 		if (Objs.Count < HitNeeds) return false;
 		
@@ -385,7 +380,6 @@ public class CGameObjective  {
 		if (ObjectiveCompleted) Debug.Log("Completed Objective :" + ObjectiveType);
 		
 		
-		ret = ObjectiveCompleted;
-		return ret;
+		return ObjectiveCompleted;
 	}
 }

@@ -10,7 +10,7 @@ public class FruitBandit : MonoBehaviour
 	void Start () 
 	{
 		//Get the screen resolution
-		ScreenAspectRatio = (float)Screen.width / (float)Screen.height;
+		ScreenAspectRatio = (float)Screen.width / Screen.height;
 
 		// Aspect ratio picks the base layout. Below 1.2 no scene loads and LoadRes and the scales
 		// stay as they were.
