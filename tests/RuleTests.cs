@@ -1,4 +1,4 @@
-// The rules the jobs rest on: objectives, the monkeys' throw pattern, throw frames and curves,
+// The rules the scenes rest on: objectives, the monkeys' throw pattern, throw frames and curves,
 // the splash animation, the HUD banner, pop-up placement and the power-up buttons.
 using System;
 using System.Collections.Generic;

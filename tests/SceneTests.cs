@@ -1,11 +1,11 @@
-// One test a job, through the host as it joins the scripts: boot, menus, story, tutorial, level
-// select and the levels.
+// The scenes played through the host as it joins the scripts: boot, menus, story, tutorial,
+// level select and the levels.
 using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class SceneTests
 {
     [Theory]
     [InlineData(800, 480, "MainMenu800x480")]
@@ -144,15 +144,15 @@ public class JobTests
         Host host = Play.Level(0);
         SceneGamePlay scene = Play.Scene(host);
         Assert.True(Play.ShootFruit(host));
-        Assert.Equal(14, scene.Player.StoneInHand);
+        Assert.Equal(AppData.InitialStoneInLevel - 1, scene.Player.StoneInHand);
         for (int i = 0; i < 15 && scene.HUD.NumberOfFruitsHit == 0; i++)
         {
             host.Frame();
         }
         Assert.Equal(1, scene.HUD.NumberOfFruitsHit);
         Assert.True(Play.Drawn("Splash01") || Play.Drawn("Splash02"));
-        Assert.Equal(15, scene.Player.StoneInHand);
-        Assert.Contains(GUI.Calls, c => c.Text == "15" && c.Rect.x == 496);
+        Assert.Equal(AppData.InitialStoneInLevel, scene.Player.StoneInHand);
+        Assert.Contains(GUI.Calls, c => c.Text == AppData.InitialStoneInLevel.ToString() && c.Rect.x == 496);
         Assert.Equal(1, scene.HUD.NumberOfLemon + scene.HUD.NumberOfMango + scene.HUD.NumberOfOrange + scene.HUD.NumberOfPineApple);
         Assert.True(scene.HUD.AchivedPointsInLevel > 0);
     }
@@ -244,7 +244,7 @@ public class JobTests
         int flying = GUI.Calls.Count(c => Play.FruitNames.Contains(c.Text));
         Play.Tap(host, "ButtonNet");
         Assert.Equal(flying, scene.HUD.NumberOfFruitsHit);
-        Assert.Equal(15 + flying, scene.Player.StoneInHand);
+        Assert.Equal(AppData.InitialStoneInLevel + flying, scene.Player.StoneInHand);
         Assert.True(Play.Drawn("ButtonNetUsed"));
         Assert.True(Play.Drawn("Sparkle01") || Play.Drawn("Sparkle02") || Play.Drawn("Sparkle03"));
     }
@@ -290,7 +290,7 @@ public class JobTests
         Assert.Equal(1, Time.timeScale);
         Assert.True(scene.audio.isPlaying);
         Assert.False(Play.Drawn("PauseBG"));
-        Assert.Equal(15, scene.Player.StoneInHand);
+        Assert.Equal(AppData.InitialStoneInLevel, scene.Player.StoneInHand);
     }
 
     [Fact]
